@@ -1,0 +1,204 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace InstallMaker.Tests
+{
+    // Drives frmMain as Program.Main builds it: its own handlers run through the controls' events,
+    // and each modal dialog it opens is answered by a timer, one answer a dialog, in order.
+    public class frmMainTests : IDisposable
+    {
+        readonly frmMain form = new frmMain();
+        readonly Queue<string> answers = new Queue<string>();
+        readonly List<string> unexpected = new List<string>();
+        readonly Timer timer = new Timer();
+        readonly string dir = Path.Combine(Path.GetTempPath(), "InstallMakerTests", Guid.NewGuid().ToString("N"));
+
+        public frmMainTests()
+        {
+            Application.SetUnhandledExceptionMode(UnhandledExceptionMode.ThrowException);
+            Directory.CreateDirectory(dir);
+            // Mono's file dialog falls back to the desktop folder when its last folder is gone
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop));
+            form.Show();
+
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                Form dialog = Application.OpenForms[Application.OpenForms.Count - 1];
+                if (dialog == form)
+                    return;
+                if (answers.Count == 0)
+                {
+                    unexpected.Add(dialog.Text);
+                    dialog.Close();
+                    return;
+                }
+
+                // "Button" clicks it; "Button|input" first types input, or picks that folder in a folder tree
+                string[] answer = answers.Dequeue().Split('|');
+                foreach (Control c in dialog.Controls)
+                    if (answer.Length > 1 && (c is TextBox || c is ComboBox && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown))
+                        c.Text = answer[1];
+                    else if (answer.Length > 1 && c is TreeView)
+                        Get<FolderBrowserDialog>("FBD").SelectedPath = answer[1];
+                dialog.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == answer[0]).PerformClick();
+            };
+            timer.Start();
+        }
+
+        public void Dispose()
+        {
+            timer.Dispose();
+            form.Dispose();
+            Directory.Delete(dir, true);
+            Assert.Empty(answers);
+            Assert.Empty(unexpected);
+        }
+
+        T Get<T>(string name)
+        {
+            return (T)typeof(frmMain).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+        }
+
+        void Click(string button, params string[] dialogAnswers)
+        {
+            foreach (string answer in dialogAnswers)
+                answers.Enqueue(answer);
+            Get<Button>(button).PerformClick();
+        }
+
+        string NewFile(string name, string content)
+        {
+            string path = Path.Combine(dir, name);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, content);
+            return path;
+        }
+
+        TreeNode Root
+        {
+            get { return Get<TreeView>("trvStruct").Nodes[0]; }
+        }
+
+        static string[] Texts(TreeNode node)
+        {
+            return node.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
+        }
+
+        [Fact]
+        public void MainWindowOpens()
+        {
+            Assert.Equal("InstallMaker", form.Text);
+            Assert.NotNull(form.Icon);
+            Assert.Equal("\\Install Directory\\", Root.Text);
+            Assert.False(Get<ToolStripMenuItem>("mnuBuild").Enabled);
+        }
+
+        [Fact]
+        public void BuildIsEnabledOnlyWhenNamePeAndOutputAreFilled()
+        {
+            ToolStripMenuItem build = Get<ToolStripMenuItem>("mnuBuild");
+
+            Get<TextBox>("txtProject").Text = "My Proj";
+            Get<TextBox>("txtPE").Text = "/x/app.pe";
+            Assert.False(build.Enabled);
+
+            Get<TextBox>("txtOutput").Text = "/x";
+            Assert.True(build.Enabled);
+
+            Get<TextBox>("txtPE").Text = "";
+            Assert.False(build.Enabled);
+        }
+
+        [Fact]
+        public void BrowsePeSetsMainPeAndRenamesItsNode()
+        {
+            string first = NewFile("app.pe", "1");
+            string second = NewFile("other.pe", "2");
+
+            Click("btnBrowsePE", "Open|" + first);
+            Assert.Equal(first, Get<TextBox>("txtPE").Text);
+            Assert.Equal(new[] { "app.pxe" }, Texts(Root));
+
+            Click("btnBrowsePE", "Open|" + second);
+            Assert.Equal(second, Get<TextBox>("txtPE").Text);
+            Assert.Equal(new[] { "other.pxe" }, Texts(Root));
+        }
+
+        [Fact]
+        public void BrowseOutputDirSetsOutputDir()
+        {
+            Click("btnBrowseDIR", "OK|" + dir);
+
+            Assert.Equal(dir, Get<TextBox>("txtOutput").Text);
+        }
+
+        [Fact]
+        public void AddFilesGoUnderSelectedDirectoryOrTheDirectoryOfTheSelectedFile()
+        {
+            string a = NewFile("a.txt", "a"), b = NewFile("b.txt", "b"), c = NewFile("c.txt", "c");
+
+            Click("btnAddFile", "Open|\"" + a + "\" \"" + b + "\"");
+            Assert.Equal(new[] { "a.txt", "b.txt" }, Texts(Root));
+
+            Click("btnAddDir", "OK|sub");
+            TreeNode sub = Root.Nodes[2];
+            Get<TreeView>("trvStruct").SelectedNode = sub;
+            Click("btnAddFile", "Open|" + a);
+            Get<TreeView>("trvStruct").SelectedNode = sub.Nodes[0];
+            Click("btnAddFile", "Open|" + c);
+
+            Assert.Equal(new[] { "a.txt", "c.txt" }, Texts(sub));
+            Assert.Equal(c, sub.Nodes[1].Tag);
+        }
+
+        [Fact]
+        public void AddDirectoryAddsTypedNameUnderSelectedDirectory()
+        {
+            Click("btnAddDir", "OK|data");
+            Click("btnAddDir", "OK|sub");
+            Click("btnAddDir", "OK|");
+            Click("btnAddDir", "Cancel|other");
+
+            Assert.Equal(new[] { "\\data\\" }, Texts(Root));
+            Assert.Equal(new[] { "\\sub\\" }, Texts(Root.Nodes[0]));
+        }
+
+        [Fact]
+        public void RemoveDropsSelectedNodeAndRemoveAllKeepsOnlyMainPe()
+        {
+            Click("btnBrowsePE", "Open|" + NewFile("app.pe", "1"));
+            Get<TreeView>("trvStruct").SelectedNode = Root;
+            Click("btnAddFile", "Open|" + NewFile("a.txt", "a"));
+            Click("btnAddDir", "OK|data");
+            Click("btnAddDir", "OK|sub");
+
+            Click("btnRem");
+            Assert.Empty(Root.Nodes[2].Nodes);
+
+            Click("btnRemAll");
+            Assert.Equal(new[] { "app.pxe" }, Texts(Root));
+            Assert.False(Get<Button>("btnRemAll").Enabled);
+        }
+
+        [Fact]
+        public void AddAssociationAddsDottedExtensionAndRemoveTakesItOut()
+        {
+            ListBox list = Get<ListBox>("lstAssoc");
+
+            Click("btnAddAssoc", "OK|txt");
+            Click("btnAddAssoc", "OK|.dat");
+            Click("btnAddAssoc", "Cancel|doc");
+            Assert.Equal(new object[] { ".txt", ".dat" }, list.Items.Cast<object>().ToArray());
+
+            list.SelectedIndex = 0;
+            Click("btnRemAssoc");
+            Assert.Equal(new object[] { ".dat" }, list.Items.Cast<object>().ToArray());
+        }
+    }
+}
