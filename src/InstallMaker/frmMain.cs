@@ -27,11 +27,11 @@ namespace InstallMaker
             if (OFD.ShowDialog() == DialogResult.Cancel)
                 return;
 
-            if (OFD.FileName.IndexOf("\\Debug\\") > 0)
+            if (OFD.FileName.IndexOf(Path.DirectorySeparatorChar + "Debug" + Path.DirectorySeparatorChar) > 0)
                 if (MessageBox.Show("It appears you are using the Debug PE.\r\nAre you sure you wish to continue?", Application.ProductName, MessageBoxButtons.YesNo) == DialogResult.No)
                     return;
 
-            if (OFD.FileName.IndexOf("\\be\\") > 0)
+            if (OFD.FileName.IndexOf(Path.DirectorySeparatorChar + "be" + Path.DirectorySeparatorChar) > 0)
                 if (MessageBox.Show("It appears you are using the Big Endian PE.\r\nAre you sure you wish to continue?", Application.ProductName, MessageBoxButtons.YesNo) == DialogResult.No)
                     return;
 
@@ -293,10 +293,10 @@ namespace InstallMaker
 
         string ForceSlash(string path)
         {
-            if (path.EndsWith("\\"))
+            if (path.EndsWith(Path.DirectorySeparatorChar.ToString()))
                 return path;
 
-            return path + "\\";
+            return path + Path.DirectorySeparatorChar;
         }
 
         void WriteName(string name, FileStream fs)
@@ -416,10 +416,7 @@ namespace InstallMaker
             if (FBD.ShowDialog() == DialogResult.Cancel)
                 return;
 
-            string InstallPath = FBD.SelectedPath;
-
-            if (!InstallPath.EndsWith("\\"))
-                InstallPath = InstallPath + "\\";
+            string InstallPath = ForceSlash(FBD.SelectedPath);
 
             string c, p;
             int cnt;
@@ -482,6 +479,8 @@ namespace InstallMaker
 
                     if (!c.EndsWith("\\"))
                         c = c + "\\";
+
+                    c = c.Replace('\\', Path.DirectorySeparatorChar);
 
                     p = ForceSlash(PathInside(InstallPath, c));
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text;
 using System.Windows.Forms;
 using Xunit;
 
@@ -32,21 +33,23 @@ namespace InstallMaker.Tests
                 Form dialog = Application.OpenForms[Application.OpenForms.Count - 1];
                 if (dialog == form)
                     return;
-                if (answers.Count == 0)
+
+                // "Button" clicks it; "Button|input" first types input, or picks that folder in a folder tree
+                string[] answer = (answers.Count > 0 ? answers.Dequeue() : "").Split('|');
+                Button button = dialog.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == answer[0]);
+                if (button == null)
                 {
                     unexpected.Add(dialog.Text);
                     dialog.Close();
                     return;
                 }
-
-                // "Button" clicks it; "Button|input" first types input, or picks that folder in a folder tree
-                string[] answer = answers.Dequeue().Split('|');
                 foreach (Control c in dialog.Controls)
                     if (answer.Length > 1 && (c is TextBox || c is ComboBox && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown))
                         c.Text = answer[1];
                     else if (answer.Length > 1 && c is TreeView)
                         Get<FolderBrowserDialog>("FBD").SelectedPath = answer[1];
-                dialog.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == answer[0]).PerformClick();
+                // clicked outside this tick, so that the timer still ticks in a dialog that the click opens
+                button.BeginInvoke((MethodInvoker)button.PerformClick);
             };
             timer.Start();
         }
@@ -65,11 +68,15 @@ namespace InstallMaker.Tests
             return (T)typeof(frmMain).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
         }
 
-        void Click(string button, params string[] dialogAnswers)
+        void Click(string control, params string[] dialogAnswers)
         {
             foreach (string answer in dialogAnswers)
                 answers.Enqueue(answer);
-            Get<Button>(button).PerformClick();
+            object item = Get<object>(control);
+            if (item is Button)
+                ((Button)item).PerformClick();
+            else
+                ((ToolStripMenuItem)item).PerformClick();
         }
 
         string NewFile(string name, string content)
@@ -199,6 +206,86 @@ namespace InstallMaker.Tests
             list.SelectedIndex = 0;
             Click("btnRemAssoc");
             Assert.Equal(new object[] { ".dat" }, list.Items.Cast<object>().ToArray());
+        }
+
+        // A project with the main PE, a root file, data/d.txt and data/sub/s.txt, ".txt" and the service flag
+        string BuildSample(string output)
+        {
+            Get<TextBox>("txtProject").Text = "My Proj";
+            Click("btnBrowsePE", "Open|" + NewFile("src/app.pe", "main program"));
+            Click("btnBrowseDIR", "OK|" + output);
+            Click("btnAddFile", "Open|" + NewFile("src/readme.txt", "read me"));
+            Click("btnAddDir", "OK|data");
+            Click("btnAddFile", "Open|" + NewFile("src/d.txt", "data file"));
+            Click("btnAddDir", "OK|sub");
+            Click("btnAddFile", "Open|" + NewFile("src/s.txt", "sub file"));
+            Click("btnAddAssoc", "OK|txt");
+            Get<CheckBox>("chkService").Checked = true;
+            Click("mnuBuild", "OK");
+            return Path.Combine(output, "myproj.pie");
+        }
+
+        [Fact]
+        public void BuildWritesOnePackageIntoOutputDir()
+        {
+            string pie = BuildSample(Directory.CreateDirectory(Path.Combine(dir, "out")).FullName);
+
+            byte[] bytes = File.ReadAllBytes(pie);
+            string text = Encoding.ASCII.GetString(bytes);
+            Assert.StartsWith("pie_", text);
+            foreach (string part in new[] { "My Proj", "main program", "read me", "data file", "sub file", ".txt" })
+                Assert.Contains(part, text);
+            Assert.Equal(1, bytes[bytes.Length - 1]);
+        }
+
+        [Fact]
+        public void TestInstallsPackageIntoChosenFolder()
+        {
+            string pie = BuildSample(dir);
+            string inst = Directory.CreateDirectory(Path.Combine(dir, "inst")).FullName;
+
+            Click("mnuTest", "Open|" + pie, "OK|" + inst, "OK");
+
+            Assert.Equal(new[] { "app.pxe:main program", "data/d.txt:data file", "data/sub/s.txt:sub file", "readme.txt:read me" },
+                Directory.GetFiles(inst, "*", SearchOption.AllDirectories).OrderBy(f => f)
+                    .Select(f => f.Substring(inst.Length + 1).Replace(Path.DirectorySeparatorChar, '/') + ":" + File.ReadAllText(f)));
+        }
+
+        static byte[] Name(string name)
+        {
+            return new[] { (byte)name.Length }.Concat(Encoding.ASCII.GetBytes(name)).ToArray();
+        }
+
+        [Fact]
+        public void TestRefusesBadPackagesAndNamesOutsideTheInstallFolder()
+        {
+            byte[] header = Encoding.ASCII.GetBytes("pie_").Concat(Name("P")).ToArray();
+            File.WriteAllBytes(Path.Combine(dir, "short.pie"), new byte[] { (byte)'p', (byte)'i', (byte)'e', (byte)'_' });
+            File.WriteAllBytes(Path.Combine(dir, "header.pie"), Encoding.ASCII.GetBytes("zip_ and more"));
+            File.WriteAllBytes(Path.Combine(dir, "file.pie"), header.Concat(new byte[] { 1 }).Concat(Name(".." + Path.DirectorySeparatorChar + "evil.txt"))
+                .Concat(new byte[] { 1, 0, 0, 0, (byte)'x', 0, 0, 0 }).ToArray());
+            File.WriteAllBytes(Path.Combine(dir, "dir.pie"), header.Concat(new byte[] { 0 }).Concat(Name("\\..\\esc")).Concat(new byte[] { 0, 0, 0, 0 }).ToArray());
+            string inst = Directory.CreateDirectory(Path.Combine(dir, "inst")).FullName;
+
+            // the first two are refused before a folder is asked for: a folder dialog here would find no answer
+            Click("mnuTest", "Open|" + Path.Combine(dir, "short.pie"), "OK");
+            Click("mnuTest", "Open|" + Path.Combine(dir, "header.pie"), "OK");
+            Click("mnuTest", "Open|" + Path.Combine(dir, "file.pie"), "OK|" + inst, "OK");
+            Click("mnuTest", "Open|" + Path.Combine(dir, "dir.pie"), "OK|" + inst, "OK");
+
+            Assert.False(File.Exists(Path.Combine(dir, "evil.txt")));
+            Assert.False(Directory.Exists(Path.Combine(dir, "esc")));
+            Assert.Empty(Directory.GetFileSystemEntries(inst));
+            Assert.Equal("InstallMaker", form.Text);
+        }
+
+        [Fact]
+        public void BrowsePeInDebugFolderAsksAndNoLeavesMainPeEmpty()
+        {
+            Click("btnBrowsePE", "Open|" + NewFile("Debug/app.pe", "1"), "No");
+
+            Assert.Equal("", Get<TextBox>("txtPE").Text);
+            Assert.Empty(Root.Nodes);
         }
     }
 }
