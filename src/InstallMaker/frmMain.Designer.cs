@@ -216,6 +216,7 @@ namespace InstallMaker
             this.btnRemAllAssoc.TabIndex = 13;
             this.btnRemAllAssoc.Text = "&Remove All";
             this.btnRemAllAssoc.UseVisualStyleBackColor = true;
+            this.btnRemAllAssoc.Click += new System.EventHandler(this.btnRemAllAssoc_Click);
             // 
             // btnAddAssoc
             // 

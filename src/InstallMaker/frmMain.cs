@@ -208,6 +208,14 @@ namespace InstallMaker
             btnRemAllAssoc.Enabled = lstAssoc.Items.Count > 0 ? true : false;
         }
 
+        private void btnRemAllAssoc_Click(object sender, EventArgs e)
+        {
+            lstAssoc.Items.Clear();
+
+            btnRemAssoc.Enabled = false;
+            btnRemAllAssoc.Enabled = false;
+        }
+
         private void txtProject_TextChanged(object sender, EventArgs e)
         {
             mnuBuild.Enabled = txtPE.Text != string.Empty && txtOutput.Text != string.Empty && txtProject.Text != string.Empty;

@@ -208,6 +208,20 @@ namespace InstallMaker.Tests
             Assert.Equal(new object[] { ".dat" }, list.Items.Cast<object>().ToArray());
         }
 
+        [Fact]
+        public void RemoveAllAssociationsEmptiesTheList()
+        {
+            Click("btnAddAssoc", "OK|txt");
+            Click("btnAddAssoc", "OK|dat");
+            Get<ListBox>("lstAssoc").SelectedIndex = 0;
+
+            Click("btnRemAllAssoc");
+
+            Assert.Empty(Get<ListBox>("lstAssoc").Items);
+            Assert.False(Get<Button>("btnRemAssoc").Enabled);
+            Assert.False(Get<Button>("btnRemAllAssoc").Enabled);
+        }
+
         // A project with the main PE, a root file, data/d.txt and data/sub/s.txt, ".txt" and the service flag
         string BuildSample(string output)
         {
