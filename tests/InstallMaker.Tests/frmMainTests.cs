@@ -34,7 +34,7 @@ namespace InstallMaker.Tests
                 if (dialog == form)
                     return;
 
-                // "Button" clicks it; "Button|input" first types input, or picks that folder in a folder tree
+                // "Button" clicks it; "Button|input" first types input, or selects that folder in a folder dialog
                 string[] answer = (answers.Count > 0 ? answers.Dequeue() : "").Split('|');
                 Button button = dialog.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == answer[0]);
                 if (button == null)
