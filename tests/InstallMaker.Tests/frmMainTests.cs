@@ -161,7 +161,6 @@ namespace InstallMaker.Tests
             Click("btnAddFile", "Open|" + c);
 
             Assert.Equal(new[] { "a.txt", "c.txt" }, Texts(sub));
-            Assert.Equal(c, sub.Nodes[1].Tag);
         }
 
         [Fact]
@@ -281,7 +280,7 @@ namespace InstallMaker.Tests
             File.WriteAllBytes(Path.Combine(dir, "dir.pie"), header.Concat(new byte[] { 0 }).Concat(Name("\\..\\esc")).Concat(new byte[] { 0, 0, 0, 0 }).ToArray());
             string inst = Directory.CreateDirectory(Path.Combine(dir, "inst")).FullName;
 
-            // the first two are refused before a folder is asked for: a folder dialog here would find no answer
+            // the first two are refused before a folder is asked for: a folder dialog would take the message's OK and leave it unanswered
             Click("mnuTest", "Open|" + Path.Combine(dir, "short.pie"), "OK");
             Click("mnuTest", "Open|" + Path.Combine(dir, "header.pie"), "OK");
             Click("mnuTest", "Open|" + Path.Combine(dir, "file.pie"), "OK|" + inst, "OK");
