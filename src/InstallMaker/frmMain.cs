@@ -234,52 +234,64 @@ namespace InstallMaker
 
             FileStream fs = new FileStream(tmpPath, FileMode.CreateNew, FileAccess.Write);
 
-            //write header for file format
-            //.pie = signature 'PIE_'
-            fs.Write(new byte[4] { (byte)'p', (byte)'i', (byte)'e', (byte)'_' }, 0, 4);
+            try
+            {
+                //write header for file format
+                //.pie = signature 'PIE_'
+                fs.Write(new byte[4] { (byte)'p', (byte)'i', (byte)'e', (byte)'_' }, 0, 4);
 
-            //write displayname length and value (allows for linebreaks)
-            WriteName(txtProject.Text, fs);
+                //write displayname length and value (allows for linebreaks)
+                WriteName(txtProject.Text, fs);
 
-            //write root to file (no directory name and no sub directories)
+                //write root to file (no directory name and no sub directories)
             
-            //count actual files in root
-            i = FilesInNode(nodeRootDir);
-            fs.Write(new byte[1] { (byte)i }, 0, 1);
+                //count actual files in root
+                i = FilesInNode(nodeRootDir);
+                fs.Write(new byte[1] { (byte)i }, 0, 1);
 
 
-            //now write one file at a time
-            i = 0;
-            string tmpPEPath = "";
+                //now write one file at a time
+                i = 0;
+                string tmpPEPath = "";
 
-            for (; i < nodeRootDir.Nodes.Count; i++)
-                if (nodeRootDir.Nodes[i].Text.Substring(0, 1) != "\\")
-                {
-                    tmpPEPath = (string)nodeRootDir.Nodes[i].Tag;
-                    WriteFile(tmpPEPath, tmpPEPath.Replace(Path.GetFileName(tmpPEPath), nodeRootDir.Nodes[i].Text), fs);
-                }
+                for (; i < nodeRootDir.Nodes.Count; i++)
+                    if (nodeRootDir.Nodes[i].Text.Substring(0, 1) != "\\")
+                    {
+                        tmpPEPath = (string)nodeRootDir.Nodes[i].Tag;
+                        WriteFile(tmpPEPath, tmpPEPath.Replace(Path.GetFileName(tmpPEPath), nodeRootDir.Nodes[i].Text), fs);
+                    }
 
-            //Write all non-root folders and files
-            i = 0;
-            string dirPath;
-            for (; i < nodeRootDir.Nodes.Count; i++)
-                if (nodeRootDir.Nodes[i].Text.Substring(0, 1) == "\\")
-                {
-                    dirPath = "\\";
-                    WriteDirectory(dirPath, nodeRootDir.Nodes[i], fs);
-                }
+                //Write all non-root folders and files
+                i = 0;
+                string dirPath;
+                for (; i < nodeRootDir.Nodes.Count; i++)
+                    if (nodeRootDir.Nodes[i].Text.Substring(0, 1) == "\\")
+                    {
+                        dirPath = "\\";
+                        WriteDirectory(dirPath, nodeRootDir.Nodes[i], fs);
+                    }
 
-            //Write 0 value to say no more dirs
-            fs.Write(new byte[1] { 0 }, 0, 1);
+                //Write 0 value to say no more dirs
+                fs.Write(new byte[1] { 0 }, 0, 1);
 
-            //Write associations to end of file...
-            fs.Write(new byte[1] { (byte)lstAssoc.Items.Count }, 0, 1);
+                //Write associations to end of file...
+                fs.Write(new byte[1] { (byte)lstAssoc.Items.Count }, 0, 1);
 
-            for (i = 0; i < lstAssoc.Items.Count; i++)
-                WriteName((string)lstAssoc.Items[i], fs);
+                for (i = 0; i < lstAssoc.Items.Count; i++)
+                    WriteName((string)lstAssoc.Items[i], fs);
 
-            //write service value
-            fs.Write(new byte[1] { chkService.Checked ? (byte)1 : (byte)0 }, 0, 1);
+                //write service value
+                fs.Write(new byte[1] { chkService.Checked ? (byte)1 : (byte)0 }, 0, 1);
+            }
+            catch (Exception ex)
+            {
+                fs.Close();
+
+                this.Text = "InstallMaker";
+                MessageBox.Show(ex.Message);
+                this.Enabled = true;
+                return;
+            }
 
             fs.Close();
 

@@ -249,6 +249,13 @@ namespace InstallMaker.Tests
             foreach (string part in new[] { "My Proj", "main program", "read me", "data file", "sub file", ".txt" })
                 Assert.Contains(part, text);
             Assert.Equal(1, bytes[bytes.Length - 1]);
+
+            // a source file that is gone: the error is shown, the package is closed and the form usable again
+            File.Delete(Path.Combine(dir, "src/readme.txt"));
+            Click("mnuBuild", "OK");
+            new FileStream(pie, FileMode.Open, FileAccess.Write).Close();
+            Assert.True(form.Enabled);
+            Assert.Equal("InstallMaker", form.Text);
         }
 
         [Fact]
