@@ -381,7 +381,6 @@ namespace InstallMaker
             WriteName(Path.GetFileName(outputName), fs);
 
             //write file length in 4-byte header (little endian format)
-            barFileLen = new Byte[4];
             barFileLen[0] = (byte)(fileLen);
             barFileLen[1] = (byte)(fileLen >> 8);
             barFileLen[2] = (byte)(fileLen >> 16);
@@ -395,7 +394,6 @@ namespace InstallMaker
         private void mnuTest_Click(object sender, EventArgs e)
         {
             byte[] barData, tmpData;
-            long PifLen;
 
             OFD.Title = "Select an installer to test";
             OFD.Filter = "InstallMaker Files|*.pie";
@@ -404,8 +402,6 @@ namespace InstallMaker
             if (OFD.ShowDialog() == DialogResult.Cancel)
                 return;
 
-            PifLen = new FileInfo(OFD.FileName).Length;
-            barData = new Byte[PifLen];
             barData = File.ReadAllBytes(OFD.FileName);
 
             if (barData.Length < 5)
