@@ -198,14 +198,14 @@ namespace InstallMaker
 
         void lstAssoc_SelectedIndexChanged(object sender, EventArgs e)
         {
-            btnRemAssoc.Enabled = lstAssoc.SelectedItem == null ? false : true;
+            btnRemAssoc.Enabled = lstAssoc.SelectedItem != null;
         }
 
         private void btnRemAssoc_Click(object sender, EventArgs e)
         {
             lstAssoc.Items.Remove(lstAssoc.SelectedItem);
 
-            btnRemAllAssoc.Enabled = lstAssoc.Items.Count > 0 ? true : false;
+            btnRemAllAssoc.Enabled = lstAssoc.Items.Count > 0;
         }
 
         private void btnRemAllAssoc_Click(object sender, EventArgs e)
@@ -454,7 +454,7 @@ namespace InstallMaker
 
                     Text = "InstallMaker - Testing [" + c + "]";
 
-                    fileLen = ((barData[val + 3] & 0xFF) << 24) + ((barData[val + 2] & 0xFF) << 16) + ((barData[val + 1] & 0xFF) << 8) + (barData[val + 0] & 0xFF);
+                    fileLen = (barData[val + 3] << 24) + (barData[val + 2] << 16) + (barData[val + 1] << 8) + barData[val + 0];
                     val += 4;
 
                     string target = PathInside(InstallPath, c);
@@ -522,7 +522,7 @@ namespace InstallMaker
 
                         Text = "InstallMaker - Testing [" + c + "]";
 
-                        fileLen = ((barData[val + 3] & 0xFF) << 24) + ((barData[val + 2] & 0xFF) << 16) + ((barData[val + 1] & 0xFF) << 8) + (barData[val + 0] & 0xFF);
+                        fileLen = (barData[val + 3] << 24) + (barData[val + 2] << 16) + (barData[val + 1] << 8) + barData[val + 0];
                         val += 4;
 
                         string target = PathInside(p, c);
