@@ -419,13 +419,13 @@ namespace InstallMaker
 
             this.Text = "InstallMaker - Testing";
 
-            long val = 4;
+            long offset = 4;
 
-            int fileLen = barData[val++] - 1;
+            int fileLen = barData[offset++] - 1;
             string proName = string.Empty;
 
             for (int i = 0; i <= fileLen; i++)
-                proName += (char)barData[val++];
+                proName += (char)barData[offset++];
 
             FBD.Description = "Select an Install Directory for " + proName;
 
@@ -434,41 +434,41 @@ namespace InstallMaker
 
             string InstallPath = ForceSlash(FBD.SelectedPath);
 
-            string c, p;
+            string name, dirPath;
             int cnt;
             FileStream fs;
 
             try
             {
                 //files in the root of the install directory
-                cnt = barData[val++];
+                cnt = barData[offset++];
 
                 for (int j = 0; j < cnt; j++)
                 {
-                    c = string.Empty;
+                    name = string.Empty;
 
-                    fileLen = barData[val++] - 1;
+                    fileLen = barData[offset++] - 1;
 
                     for (int i = 0; i <= fileLen; i++)
-                        c += (char)barData[val++];
+                        name += (char)barData[offset++];
 
-                    Text = "InstallMaker - Testing [" + c + "]";
+                    Text = "InstallMaker - Testing [" + name + "]";
 
-                    fileLen = (barData[val + 3] << 24) + (barData[val + 2] << 16) + (barData[val + 1] << 8) + barData[val + 0];
-                    val += 4;
+                    fileLen = (barData[offset + 3] << 24) + (barData[offset + 2] << 16) + (barData[offset + 1] << 8) + barData[offset + 0];
+                    offset += 4;
 
-                    string target = PathInside(InstallPath, c);
+                    string target = PathInside(InstallPath, name);
 
                     if (File.Exists(target))
                         File.Delete(target);
 
                     tmpData = new Byte[fileLen];
-                    Array.Copy(barData, val, tmpData, 0, fileLen);
+                    Array.Copy(barData, offset, tmpData, 0, fileLen);
                     fs = new FileStream(target, FileMode.CreateNew, FileAccess.Write);
                     fs.Write(tmpData, 0, tmpData.Length);
                     fs.Close();
 
-                    val += fileLen;
+                    offset += fileLen;
                 }
             }
             catch (Exception)
@@ -483,60 +483,60 @@ namespace InstallMaker
             {
                 while (true)
                 {
-                    c = string.Empty;
+                    name = string.Empty;
 
-                    fileLen = barData[val++] - 1;
+                    fileLen = barData[offset++] - 1;
 
                     if (fileLen == -1) //no more directories
                         break;
 
                     for (int i = 0; i <= fileLen; i++)
-                        c += (char)barData[val++];
+                        name += (char)barData[offset++];
 
-                    if (!c.EndsWith("\\"))
-                        c = c + "\\";
+                    if (!name.EndsWith("\\"))
+                        name = name + "\\";
 
-                    c = c.Replace('\\', Path.DirectorySeparatorChar);
+                    name = name.Replace('\\', Path.DirectorySeparatorChar);
 
-                    p = ForceSlash(PathInside(InstallPath, c));
+                    dirPath = ForceSlash(PathInside(InstallPath, name));
 
                     //this is a directory name
                     #region Create Directories
-                    if (!Directory.Exists(p))
-                        Directory.CreateDirectory(p);
+                    if (!Directory.Exists(dirPath))
+                        Directory.CreateDirectory(dirPath);
                     #endregion
 
-                    Text = "InstallMaker - Testing [" + p + "]";
+                    Text = "InstallMaker - Testing [" + dirPath + "]";
 
                     //carry on, we've created the dir and can now process files
-                    cnt = barData[val++];
+                    cnt = barData[offset++];
 
                     for (int j = 0; j < cnt; j++)
                     {
-                        c = string.Empty;
+                        name = string.Empty;
 
-                        fileLen = barData[val++] - 1;
+                        fileLen = barData[offset++] - 1;
 
                         for (int i = 0; i <= fileLen; i++)
-                            c += (char)barData[val++];
+                            name += (char)barData[offset++];
 
-                        Text = "InstallMaker - Testing [" + c + "]";
+                        Text = "InstallMaker - Testing [" + name + "]";
 
-                        fileLen = (barData[val + 3] << 24) + (barData[val + 2] << 16) + (barData[val + 1] << 8) + barData[val + 0];
-                        val += 4;
+                        fileLen = (barData[offset + 3] << 24) + (barData[offset + 2] << 16) + (barData[offset + 1] << 8) + barData[offset + 0];
+                        offset += 4;
 
-                        string target = PathInside(p, c);
+                        string target = PathInside(dirPath, name);
 
                         if (File.Exists(target))
                             File.Delete(target);
 
                         tmpData = new Byte[fileLen];
-                        Array.Copy(barData, val, tmpData, 0, fileLen);
+                        Array.Copy(barData, offset, tmpData, 0, fileLen);
                         fs = new FileStream(target, FileMode.CreateNew, FileAccess.Write);
                         fs.Write(tmpData, 0, tmpData.Length);
                         fs.Close();
 
-                        val += fileLen;
+                        offset += fileLen;
                     }
                 }
             }
