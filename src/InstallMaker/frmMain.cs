@@ -237,7 +237,7 @@ namespace InstallMaker
             try
             {
                 //write header for file format
-                //.pie = signature 'PIE_'
+                //.pie = signature 'pie_'
                 fs.Write(new byte[4] { (byte)'p', (byte)'i', (byte)'e', (byte)'_' }, 0, 4);
 
                 //write displayname length and value (allows for linebreaks)
